@@ -49,7 +49,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
                     Collider2D a = boxes[i], b = boxes[j];
-                    if (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null || !Touch(a, b) || !now.Add((a, b)) || touching.Contains((a, b))) continue;
+                    if (a.gameObject.GetComponent<Rigidbody2D>() == null && b.gameObject.GetComponent<Rigidbody2D>() == null || !Touch(a, b) || !now.Add((a, b)) || touching.Contains((a, b))) continue;
                     if (a.isTrigger || b.isTrigger)
                     {
                         a.gameObject.Send("OnTriggerEnter2D", b);
@@ -68,7 +68,7 @@ namespace UnityEngine
 
         static void Fall(Rigidbody2D rb)
         {
-            var box = rb.GetComponent<Collider2D>();
+            var box = rb.gameObject.GetComponent<Collider2D>();
             ref var position = ref rb.transform.position;
             rb.velocity.y -= 9.81f * rb.gravityScale * Time.deltaTime;
             float bottom = position.y - box.size.y / 2;
@@ -154,8 +154,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         internal bool started;
-
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
     public class MonoBehaviour : Component
