@@ -26,8 +26,6 @@ namespace UnityEngine
             if (next != null)
             {
                 Scene.Clear();
-                destroyed.Clear();
-                touching.Clear();
                 var build = next;
                 next = null;
                 build();
