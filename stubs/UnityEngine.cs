@@ -33,15 +33,15 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Input.last = Input.keys;
             Input.keys = keys;
-            var behaviours = Scene.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+            var behaviours = All<MonoBehaviour>().ToList();
             foreach (var b in behaviours.Where(b => !b.started))
             {
                 b.started = true;
                 b.Send("Start");
             }
             foreach (var b in behaviours) b.Send("Update");
-            foreach (var rb in Scene.SelectMany(g => g.components).OfType<Rigidbody2D>().ToList()) Fall(rb);
-            var boxes = Scene.Select(g => g.GetComponent<Collider2D>()).Where(c => c != null).ToList();
+            var boxes = All<Collider2D>().ToList();
+            foreach (var rb in All<Rigidbody2D>().ToList()) Fall(rb, boxes);
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
@@ -64,16 +64,18 @@ namespace UnityEngine
             destroyed.Clear();
         }
 
-        static void Fall(Rigidbody2D rb)
+        internal static IEnumerable<T> All<T>() => Scene.SelectMany(g => g.components).OfType<T>();
+
+        static void Fall(Rigidbody2D rb, List<Collider2D> boxes)
         {
             var box = rb.gameObject.GetComponent<Collider2D>();
             ref var position = ref rb.transform.position;
             rb.velocity.y -= 9.81f * rb.gravityScale * Time.deltaTime;
             float bottom = position.y - box.size.y / 2;
             position += new Vector3(rb.velocity.x * Time.deltaTime, rb.velocity.y * Time.deltaTime, 0);
-            foreach (var c in Scene.Select(g => g.GetComponent<Collider2D>()))
+            foreach (var c in boxes)
             {
-                if (c == null || c == box || c.isTrigger || box.isTrigger || rb.velocity.y >= 0 || !Touch(box, c)) continue;
+                if (c == box || c.isTrigger || box.isTrigger || rb.velocity.y >= 0 || !Touch(box, c)) continue;
                 float top = c.transform.position.y + c.size.y / 2;
                 if (bottom < top) continue;
                 position.y = top + box.size.y / 2;
@@ -109,7 +111,7 @@ namespace UnityEngine
 
         public static void Destroy(GameObject obj) => Engine.destroyed.Add(obj);
 
-        public static T FindObjectOfType<T>() => Engine.Scene.SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() => Engine.All<T>().FirstOrDefault();
     }
 
     /// <summary>
